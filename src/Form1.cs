@@ -77,10 +77,16 @@ namespace AlternativeToBarcodes
         /// <summary>
         /// Accepts the located point when its 30 by 30 square holds at least 150 black bytes
         /// (BoxSize * 5), retries once 25 pixels left, and otherwise returns an empty point.
+        /// A point that was not located comes back empty at once.
         /// </summary>
         private Point FindStartingPoint1(Bitmap b, int BoxSize)
         {
             Point tmpStartingPoint = LocateStartingPoint(b);
+            //nothing found, so there is nothing to count around
+            if (tmpStartingPoint.IsEmpty)
+            {
+                return tmpStartingPoint;
+            }
             int intCount = CountBlackPixelsInRectangle(b, tmpStartingPoint, BoxSize, BoxSize);
             //if its less then lets look in another row.
             if (intCount < (BoxSize * 5))
