@@ -16,7 +16,7 @@ namespace AlternativeToBarcodes.Tests
         {
             string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
             Directory.CreateDirectory(folder);
-            string[] before = Directory.GetFiles(folder, "*.pdf");
+            DateTime started = DateTime.UtcNow.AddSeconds(-1);
             using (var form = new Form1())
             {
                 form.Show();
@@ -24,13 +24,14 @@ namespace AlternativeToBarcodes.Tests
                 Assert.Empty(Dialogs.Click(form, "File", "Print"));
             }
             string png = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
-            // The printer writes the job a little later: wait until pdftoppm reads a new PDF whole.
+            // The printer writes the job a little later, perhaps over an old file of the same name: wait
+            // until pdftoppm reads a PDF written since then whole.
             // Mono draws the page at 100 pixels an inch, so at 100 dpi the image stands as drawn.
             bool read = false;
             for (int i = 0; i < 120 && !read; i++)
             {
                 Thread.Sleep(500);
-                string pdf = Directory.GetFiles(folder, "*.pdf").Except(before).FirstOrDefault();
+                string pdf = Directory.GetFiles(folder, "*.pdf").FirstOrDefault(f => File.GetLastWriteTimeUtc(f) >= started);
                 if (pdf != null)
                 {
                     Process pdftoppm = Process.Start("pdftoppm", "-r 100 -png -singlefile \"" + pdf + "\" \"" + png + "\"");
