@@ -594,14 +594,19 @@ namespace AlternativeToBarcodes
 
         /// <summary>
         /// Counts zero bytes, not pixels, stepping three bytes per pixel, so a fully black 30 by 30
-        /// square gives 2700. The rectangle must lie inside the bitmap, since LockBits rejects one
-        /// that reaches past its edges.
+        /// square gives 2700. A rectangle that reaches past the bitmap's edges, which LockBits
+        /// rejects, counts as 0.
         /// </summary>
         private unsafe int CountBlackPixelsInRectangle(Bitmap b, Point StartingPoint, int intXWidth, int intYHeight)
         {
             //counts how many black pixels are in Starting Point to StartingPoint + intXWidth to StartingPoint + intYHeight
             int intReturn = 0;
             int intLength = intXWidth * 3;
+            //a square that is not all on the scan holds none of the code
+            if (!new Rectangle(0, 0, b.Width, b.Height).Contains(new Rectangle(StartingPoint.X, StartingPoint.Y, intXWidth, intYHeight)))
+            {
+                return 0;
+            }
             System.Drawing.Imaging.BitmapData bmData = b.LockBits(new Rectangle(StartingPoint.X, StartingPoint.Y, intXWidth, intYHeight), System.Drawing.Imaging.ImageLockMode.ReadOnly, b.PixelFormat);
             int intStride = bmData.Stride;
             System.IntPtr scan0 = bmData.Scan0;
