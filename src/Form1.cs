@@ -303,7 +303,8 @@ namespace AlternativeToBarcodes
         }
 
         /// <summary>
-        /// Prints whatever m_Bitmap holds at the time, drawn at the page origin.
+        /// Prints whatever m_Bitmap holds at the time, drawn at the page origin, or an empty page
+        /// before anything is created or opened.
         /// </summary>
         private void printToolStripMenuItem1_Click(object sender, EventArgs e)
         {
@@ -323,7 +324,8 @@ namespace AlternativeToBarcodes
         void Doc_PrintPage(System.Object sender,
             System.Drawing.Printing.PrintPageEventArgs e)
         {
-            e.Graphics.DrawImage(m_Bitmap, 0, 0);
+            if (m_Bitmap != null)
+                e.Graphics.DrawImage(m_Bitmap, 0, 0);
         }
 
         /// <summary>
