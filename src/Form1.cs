@@ -33,6 +33,18 @@ namespace AlternativeToBarcodes
 
                 m_Bitmap = (Bitmap)Image.FromFile(
                     fDlg.FileName, false);
+                // Every later step reads three bytes a pixel, so a grey scan is copied at 24 bits first.
+                if (m_Bitmap.PixelFormat != System.Drawing.Imaging.PixelFormat.Format24bppRgb)
+                {
+                    Bitmap bmpGrey = m_Bitmap;
+                    m_Bitmap = new Bitmap(bmpGrey.Width, bmpGrey.Height, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
+                    m_Bitmap.SetResolution(bmpGrey.HorizontalResolution, bmpGrey.VerticalResolution);
+                    using (Graphics g = Graphics.FromImage(m_Bitmap))
+                    {
+                        g.DrawImage(bmpGrey, 0, 0, bmpGrey.Width, bmpGrey.Height);
+                    }
+                    bmpGrey.Dispose();
+                }
                 this.AutoScroll = true;
                 this.AutoScrollMinSize = new Size(m_Bitmap.Width, m_Bitmap.Height);
                 this.Invalidate();
