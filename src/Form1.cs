@@ -30,7 +30,7 @@ namespace AlternativeToBarcodes
             if (DialogResult.OK == fDlg.ShowDialog())
             {
                 //lets draw the image on the form
-
+                Bitmap bmpPrevious = m_Bitmap;
                 m_Bitmap = (Bitmap)Image.FromFile(
                     fDlg.FileName, false);
                 // Every later step reads three bytes a pixel, so a grey scan is copied at 24 bits first.
@@ -45,6 +45,9 @@ namespace AlternativeToBarcodes
                     }
                     bmpGrey.Dispose();
                 }
+                //let go of the image shown before, and of the file it came from
+                if (bmpPrevious != null)
+                    bmpPrevious.Dispose();
                 this.AutoScroll = true;
                 this.AutoScrollMinSize = new Size(m_Bitmap.Width, m_Bitmap.Height);
                 this.Invalidate();
@@ -347,7 +350,9 @@ namespace AlternativeToBarcodes
         /// </summary>
         private void createToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            //set up a new image
+            //set up a new image, letting go of the one before
+            if (m_Bitmap != null)
+                m_Bitmap.Dispose();
             m_Bitmap = new Bitmap(800, 600);
 
             //now lets draw our two start boxes
@@ -462,7 +467,6 @@ namespace AlternativeToBarcodes
                     AutoScrollPosition.X,
                     AutoScrollPosition.Y,
                     m_Bitmap.Width, m_Bitmap.Height));
-            g.Dispose();
         }
 
         /// <summary>
