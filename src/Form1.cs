@@ -75,7 +75,11 @@ namespace AlternativeToBarcodes
 
                 //If the bitmap is scanned in at a "tilted" angle, lets 
                 //Level out the image before further processing
+                Bitmap bmpScan = m_Bitmap;
                 m_Bitmap = StraightenImage(m_Bitmap, PointStart, PointStart2, intBoxSize);
+                //a straightened copy takes the place of the scan, which is let go with its file
+                if (m_Bitmap != bmpScan)
+                    bmpScan.Dispose();
 
                 //Everything appears to be valid
                 //lets start grabbing data
