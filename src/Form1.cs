@@ -165,26 +165,26 @@ namespace AlternativeToBarcodes
                 //we can calculate that by seeing if the second starting point + 10 is greater then the blacks
                 //before it...if it is well then rotate backwards
 
-                Point strPreviousTen = new Point(SecondStartingPoint.X, SecondStartingPoint.Y + 10);
-                int intTotalBlacksPreviousTen = CountBlackPixelsInRectangle(b, strPreviousTen, BoxSize, BoxSize);
+                Point PointPreviousTen = new Point(SecondStartingPoint.X, SecondStartingPoint.Y + 10);
+                int intTotalBlacksPreviousTen = CountBlackPixelsInRectangle(b, PointPreviousTen, BoxSize, BoxSize);
 
                 // RotateTransform reads this value as degrees.
-                float intDegrees;
+                float fltDegrees;
                 // The square 10 pixels lower decides the sign: fewer blacks there than at the
                 // marker gives a positive angle, otherwise negative.
                 int PrevTen = intTotalLengthToSecondPointOnThisImage - intTotalBlacksPreviousTen;
                 if (PrevTen > 0)
                 {
                     //means we are mostly staid
-                    intDegrees = (float)intStraightenDifference / intTotalLengthToAtLeveledImage;
+                    fltDegrees = (float)intStraightenDifference / intTotalLengthToAtLeveledImage;
                 }
                 else
                 {
                     //we are going down
-                    intDegrees = ((float)intStraightenDifference / intTotalLengthToAtLeveledImage) * -1;
+                    fltDegrees = ((float)intStraightenDifference / intTotalLengthToAtLeveledImage) * -1;
                 }
 
-                b = RotateImage(b, intDegrees);
+                b = RotateImage(b, fltDegrees);
 
             }
             return b;
