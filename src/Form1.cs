@@ -417,10 +417,10 @@ namespace AlternativeToBarcodes
         /// <summary>
         /// Must stay the exact inverse of ConvertBinaryToDecimal, high bit first.
         /// </summary>
-        private string GetBinaryNumber(string p)
+        private string GetBinaryNumber(string strDigit)
         {
             string strReturn = "";
-            switch (p)
+            switch (strDigit)
             {
                 case "0":
                     strReturn = "0000";
