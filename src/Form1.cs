@@ -86,7 +86,7 @@ namespace AlternativeToBarcodes
                 string[] Answers = ReadBlocks(PointStart);
 
                 //Finally convert the answers back into a barcode number
-                string strAnswer = ConvertAnswersToBinary(Answers);
+                string strAnswer = ConvertAnswersToDecimal(Answers);
 
                 MessageBox.Show(strAnswer);
 
@@ -308,7 +308,7 @@ namespace AlternativeToBarcodes
         /// Groups start at 0, 4, ..., 24, covering all 28 answers. The first of each four is the
         /// high bit, so 0,1,0,1 gives 5.
         /// </summary>
-        private string ConvertAnswersToBinary(string[] Answers)
+        private string ConvertAnswersToDecimal(string[] Answers)
         {
             string strReturn = "";
             string strTemp = "";
